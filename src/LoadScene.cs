@@ -89,11 +89,11 @@ public class LoadScene : MonoBehaviour
 
     public void LoadNEXTscene()
     {
-        // Stores the current index only when it raises the saved value, so replaying an earlier
+        // Opens the next level only when it raises the saved value, so replaying an earlier
         // level never lowers progress.
-        if (PlayerPrefs.GetInt("LevelComplete") < sceneIndex)
+        if (PlayerPrefs.GetInt("LevelComplete") < sceneIndex + 1)
         {
-            PlayerPrefs.SetInt("LevelComplete", sceneIndex);
+            PlayerPrefs.SetInt("LevelComplete", sceneIndex + 1);
         }
 
         LoadScenes.SetActive(true);

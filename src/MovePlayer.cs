@@ -259,8 +259,8 @@ public class MovePlayer : MonoBehaviour
     {
         int sceneIndex = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene(sceneIndex + 1);
-        // Saves sceneIndex + 1 when the stored value is below the current index.
-        if (PlayerPrefs.GetInt("LevelComplete") < sceneIndex)
+        // Saves sceneIndex + 1 when the stored value is below it, so progress never goes down.
+        if (PlayerPrefs.GetInt("LevelComplete") < sceneIndex + 1)
         {
             PlayerPrefs.SetInt("LevelComplete", sceneIndex + 1);
         }
