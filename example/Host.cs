@@ -107,6 +107,7 @@ public static class Host
         Call("LateUpdate");
         foreach (IEnumerator routine in MonoBehaviour.coroutines.ToList())
         {
+            // A wait within a ten-thousandth of a second of its end is over, so float steps add no frame.
             bool waiting = routine.Current is WaitForSeconds wait && (wait.seconds -= Time.deltaTime) > 0.0001f;
             if (!waiting && !Run(() => routine.MoveNext())) MonoBehaviour.coroutines.Remove(routine);
         }

@@ -111,7 +111,6 @@ public class JobTests : HostTest
         Assert.Equal("Menu", Scene());
 
         Host.Load("Level1");
-        Get<MovePlayer>("Player").enabled = false;
         Host.Find("Player").SetActive(false);
         Run("key Escape");
         Assert.Equal("Menu", Scene());
