@@ -337,6 +337,8 @@ public static class Host
         look.CmVCam = camera.AddComponent<CinemachineVirtualCamera>();
         camera.AddComponent<CinemachinePOV>();
         look.mouseSensitivity = 1;
+        look.minimumAngle = -80;
+        look.maximumAngle = 80;
 
         GameObject player = Make("Player");
         player.tag = "Player";

@@ -29,9 +29,11 @@ public class CameraControllerPlayer : MonoBehaviour
         float camX = Input.GetAxis("Mouse X");
         float camY = Input.GetAxis("Mouse Y");
 
-        // Yaw multiplies in local space, so after pitching, turns follow the tilted up axis.
-        CameraPlayer.rotation *= Quaternion.AngleAxis(camX * mouseSensitivity, Vector3.up);
+        // Yaw turns about the world's up axis and pitch stays between minimumAngle and maximumAngle,
+        // so the view neither rolls nor flips over.
+        Vector3 angles = CameraPlayer.rotation.eulerAngles;
         // Mouse Y is negated so that moving the mouse forward pitches the view upward.
-        CameraPlayer.rotation *= Quaternion.AngleAxis(-camY * mouseSensitivity, Vector3.right);
+        float pitch = Mathf.Clamp((angles.x > 180f ? angles.x - 360f : angles.x) - camY * mouseSensitivity, minimumAngle, maximumAngle);
+        CameraPlayer.rotation = Quaternion.Euler(pitch, angles.y + camX * mouseSensitivity, 0f);
     }
 }

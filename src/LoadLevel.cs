@@ -46,7 +46,7 @@ public class LoadLevel : MonoBehaviour
         Rotation();
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         // Escape only returns to Menu where ESCFinishGame is set.
         if (Input.GetKeyDown(KeyCode.Escape) && ESCFinishGame)

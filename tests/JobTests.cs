@@ -211,6 +211,9 @@ public class JobTests : HostTest
         Assert.Equal(2, Get<CinemachinePOV>("Camera").m_VerticalAxis.m_MaxSpeed);
         Run("axis Mouse X 0", "axis Mouse Y 5", "frames 1");
         Assert.Equal(350, Host.Find("Camera").transform.rotation.eulerAngles.x, 3);
+        Run("axis Mouse X 10", "axis Mouse Y 50", "frames 1");
+        Assert.Equal(280, Host.Find("Camera").transform.rotation.eulerAngles.x, 3);
+        Assert.Equal(40, Host.Find("Camera").transform.rotation.eulerAngles.y, 3);
     }
 
     [Fact]
