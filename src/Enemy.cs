@@ -41,8 +41,8 @@ public class Enemy : MonoBehaviour
     {
         // Inside FixedUpdate, Time.deltaTime is the fixed step, so both timers count seconds.
         // TimerStartWaitTime is never reset, so the start wait gates patrolling only once.
-        TimerStartWaitTime += 1 * Time.deltaTime;
-        TimerRandomPos += 1 * Time.deltaTime;
+        TimerStartWaitTime += Time.deltaTime;
+        TimerRandomPos += Time.deltaTime;
 
         // An object tagged Player must exist on every physics step.
         SearchPlayer = GameObject.FindGameObjectWithTag("Player");

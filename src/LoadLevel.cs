@@ -23,7 +23,7 @@ public class LoadLevel : MonoBehaviour
         {
             // Unity reports at most 0.9 before activation, and the loop stops at isDone, so the
             // last value shown can be about 90%.
-            float load = asyncLoad.progress / 1f;
+            float load = asyncLoad.progress;
             LoadImage.fillAmount = load;
             // The value is rounded to a whole percent, so 0.456 shows as "46%".
             TextLoad.text = string.Format("{0:0}%", load * 100);

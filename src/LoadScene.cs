@@ -24,7 +24,7 @@ public class LoadScene : MonoBehaviour
 		AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(LoadLevel);
 		while	(!asyncLoad.isDone)
 		{
-			float loadProgress = (asyncLoad.progress / 1f);
+			float loadProgress = asyncLoad.progress;
 			LoadImage.fillAmount = loadProgress;
 			TextLoad.text = string.Format("{0:0}%" ,loadProgress*100f);
 			yield return null;
@@ -37,7 +37,7 @@ public class LoadScene : MonoBehaviour
         AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(sceneIndex + 1);
         while (!asyncLoad.isDone)
         {
-            float loadProgress = (asyncLoad.progress / 1f);
+            float loadProgress = asyncLoad.progress;
             LoadImage.fillAmount = loadProgress;
             TextLoad.text = string.Format("{0:0}%", loadProgress * 100f);
             yield return null;
@@ -49,7 +49,7 @@ public class LoadScene : MonoBehaviour
         AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(LastLevel);
         while (!asyncLoad.isDone)
         {
-            float loadProgress = (asyncLoad.progress / 1f);
+            float loadProgress = asyncLoad.progress;
             LoadImage.fillAmount = loadProgress;
             TextLoad.text = string.Format("{0:0}%", loadProgress * 100f);
             yield return null;

@@ -118,7 +118,7 @@ public class MovePlayer : MonoBehaviour
             {
                 // The timer only advances once LoadGameCanvas sets TimerPlay and while the player
                 // is alive.
-                Timer += 1 * Time.deltaTime;
+                Timer += Time.deltaTime;
             }
         }
 
