@@ -230,13 +230,13 @@ public class MovePlayer : MonoBehaviour
         Vector3 heading = CmVCam.forward;
         Vector3 right = CmVCam.right;
 
-        Vector3 _velocity = heading.normalized * vertical * SpeedRun + right.normalized * horizontal * SpeedRun;
+        Vector3 velocity = heading.normalized * vertical * SpeedRun + right.normalized * horizontal * SpeedRun;
 
         // Clamping stops diagonal input going faster, e.g. (1,1) at speed 3 would give about 4.24
         // and is cut back to 3.
-        Vector3 Velo = Vector3.ClampMagnitude(_velocity, SpeedRun);
+        Vector3 clampedVelocity = Vector3.ClampMagnitude(velocity, SpeedRun);
         // Vertical velocity is kept from the body rather than taken from input.
-        _rb.velocity = new Vector3(Velo.x,_rb.velocity.y,Velo.z);
+        _rb.velocity = new Vector3(clampedVelocity.x,_rb.velocity.y,clampedVelocity.z);
         
         _rb.angularVelocity = Vector3.zero;
 
